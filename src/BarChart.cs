@@ -21,11 +21,11 @@ public class BarChart : MonoBehaviour {
 			newbar.transform.SetParent(transform);
 			if(i == 0){
 				newbar.bar.color = new Color(1.0f, 0.7f, 0.0f, 0.5f);
-				// 0.4 is labelled 1000KW. The second value is multiplied by 10000 and labelled KG.
+				// 0.4 is labelled 1000KW. The second value is multiplied by 5000 and labelled KG.
 				newbar.barText.text = (vals [i] * 2500.0f).ToString () + "KW";
 			} else if (i == 1) {
 				newbar.bar.color = new Color(1.0f, 0.7f, 0.0f, 0.5f);
-				newbar.barText.text = (vals [i] * 10000.0f).ToString () + "KG";
+				newbar.barText.text = (vals [i] * 5000.0f).ToString () + "KG";
 			} else {
 				newbar.bar.color = new Color(1.0f, 0.7f, 0.0f, 0.5f);
 			}

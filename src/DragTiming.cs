@@ -70,6 +70,7 @@ public class DragTiming : MonoBehaviour {
 		
 		if ((Stage1_Trigger==1)&&(Stage2_Trigger==1)&&(StageComplete==0)){
 			LevelManager.LevelText.text="Ready!";
+			StageComplete=2;
 			StartCoroutine (CountDown());
 		}
 
@@ -78,6 +79,7 @@ public class DragTiming : MonoBehaviour {
 			RedlightDetect.SetActive(true);
 			RedlightDetect.GetComponent<Collider>().enabled=true;
 			LevelManager.LevelText.text=" ";
+			StageComplete=3;
 			StartCoroutine (CountDownStart());
 		}
 
