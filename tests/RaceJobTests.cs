@@ -170,8 +170,8 @@ public class RaceJobTests {
 		Assert.Equal(3, ai.Length);
 		Assert.All(ai, a => Assert.True(a.canControl));
 		Do("key UpArrow down", "wait 17", "key UpArrow up");
-		Assert.InRange(Get<StartLevel>("Scene Objects").Position, 1, 4);
-		Assert.Equal("Position: " + Get<StartLevel>("Scene Objects").Position, Text("Canvas/LevelText"));
+		Assert.Equal(1, Get<StartLevel>("Scene Objects").Position);
+		Assert.Equal("Position: 1", Text("Canvas/LevelText"));
 		Assert.False(Car.GetComponent<RCCCarControllerV2>().canControl);
 		Do("wait 3.5");
 		Assert.Equal("PrepCar", Application.loadedLevelName);

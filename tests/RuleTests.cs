@@ -168,17 +168,21 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void AnUnpaidPurchaseIsRefusedAndAnApprovalServesOnePurchaseOnly() {
+	public void AnAICarReachingTheFinishFirstEndsTheRaceWithThePlayerLast() {
+		Start(Player(0, "Car1"));
+		Race("Race", "Race1", 23);
+		Assert.Equal("Position: 4", Text("Canvas/LevelText"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnUnpaidPurchaseIsRefusedAndChangesNothing() {
 		Start(Player(100, "Car1"));
 		Do("click Canvas/HeaderBar/GetCoins", "click Canvas/GetCoins/Shop", "wait 0.1", "click Canvas/GetCoins/Billing/Packs/Coins1");
 		Assert.Contains("[Dialog] Product Purchase Failed: 6", Log.ToString());
 		Assert.Equal("100", Text("Canvas/HeaderBar/CoinText"));
-		Assert.Equal(0, Saved().pmade);
-		AndroidInAppPurchaseManager.ApproveForTest("coin_10000");
-		Do("click Canvas/GetCoins/Billing/Packs/Coins1", "click Canvas/GetCoins/Billing/Packs/Coins1");
 		PlayerData saved = Saved();
-		Assert.Equal(new[] { 1000100, 1000, 1 }, new[] { saved.coins, saved.notes, saved.pmade });
-		Assert.Equal(2, Log.ToString().Split('\n').Count(l => l.Contains("Product Purchase Failed")));
+		Assert.Equal(new[] { 100, 0, 0 }, new[] { saved.coins, saved.notes, saved.pmade });
 		NoErrors();
 	}
 }

@@ -55,7 +55,11 @@ static class Cars {
 			w[i] = g.Add<Wheel>();
 			w[i].model = model;
 			if (i < 2) { w[i].maxSteeringAngle = 30; w[i].highspeedsteerAngle = 10; }
-			else B.Go("Smoke", g.transform).Add<EllipsoidParticleEmitter>();
+			else {
+				// Rear brakes lighter so they don't lock first; the handbrake holds the rear wheels.
+				w[i].brakeFrictionTorque = 800; w[i].handbrakeFrictionTorque = 3000;
+				B.Go("Smoke", g.transform).Add<EllipsoidParticleEmitter>();
+			}
 		}
 		CarController cc = car.Add<CarController>();
 		cc.wheels = w;

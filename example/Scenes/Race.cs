@@ -24,6 +24,7 @@ public static partial class Scenes {
 		}
 		Transform c = B.Canvas("Canvas").transform;
 		level.LevelText = B.Txt(c, "LevelText");
+		// The race menu's end button: nothing else ends a free-drive run.
 		B.Btn(c, "EndRace", "End", level.GameOver);
 		B.Btn(c, "SettingsButton", "Settings", Settings(c).ShowPanel);
 		return level;

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.Log.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { EngineHost.Log.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { EngineHost.Error(message == null ? "Null" : message.ToString()); }
 	}
 

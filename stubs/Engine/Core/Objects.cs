@@ -64,9 +64,7 @@ namespace UnityEngine
 
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
-		public bool activeSelf => _active;
 		public bool activeInHierarchy => _active && !destroyed && (transform._parent == null || transform._parent.go.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -138,7 +136,6 @@ namespace UnityEngine
 		public Transform transform => go?.transform;
 		public override string name { get { return go != null ? go.name : _name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
@@ -162,7 +159,6 @@ namespace UnityEngine
 				if (value) EngineHost.Wake(this); else EngineHost.Sleep(this);
 			}
 		}
-		public bool isActiveAndEnabled => _enabled && Alive && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -185,8 +181,6 @@ namespace UnityEngine
 			if (c != null) c.method = methodName;
 			return c;
 		}
-		public void StopCoroutine(string methodName) { foreach (var c in EngineHost.coroutines) if (c.owner == this && c.method == methodName) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in EngineHost.coroutines) if (c.owner == this) c.done = true; }
 	}
 
 	public class YieldInstruction { }

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return _pos; } set { _pos = value; } }
 		public Quaternion localRotation { get { return _rot; } set { _rot = value; } }
 		public Vector3 localScale { get { return _scale; } set { _scale = value; } }
-		public Vector3 localEulerAngles { get { return _rot.eulerAngles; } set { _rot = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return _parent == null ? _pos : _parent.TransformPoint(_pos); }

@@ -15,7 +15,6 @@ namespace UnityEngine.Events {
 		[NonSerialized] List<UnityAction> calls;
 		List<UnityAction> Calls { get { return calls ?? (calls = new List<UnityAction>()); } }
 		public void AddListener(UnityAction call) { Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { Calls.Remove(call); }
 		public void RemoveAllListeners() { Calls.Clear(); }
 		public void Invoke() { foreach (UnityAction a in Calls.ToArray()) a(); }
 	}
@@ -25,7 +24,6 @@ namespace UnityEngine.Events {
 		[NonSerialized] List<UnityAction<T0>> calls;
 		List<UnityAction<T0>> Calls { get { return calls ?? (calls = new List<UnityAction<T0>>()); } }
 		public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
 		public void RemoveAllListeners() { Calls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Calls.ToArray()) a(arg0); }
 	}

@@ -50,7 +50,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	readonly Dictionary<string, Action<CEvent>> listeners = new Dictionary<string, Action<CEvent>>();
 	public AndroidInventory inventory = new AndroidInventory();
 
-	// Test-only: lets the next purchase of this SKU succeed, until it is consumed.
+	// Test-only: lets purchases of this SKU succeed until it is consumed.
 	public static void ApproveForTest(string sku) { approved.Add(sku); }
 
 	public void addEventListener(string name, Action<CEvent> handler) {
