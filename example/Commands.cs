@@ -26,7 +26,9 @@ public static class Commands {
 			switch (cmd) {
 				case "click": {
 					Button b = Get<Button>(rest, ref err);
-					if (b && !b.interactable) err = rest + ": not interactable";
+					// A button over this one (an active child button, such as a lock overlay) takes the tap.
+					Button over = b ? b.GetComponentsInChildren<Button>().FirstOrDefault(c => c != b) : null;
+					if (over) err = rest + ": covered by " + over.name;
 					if (err == null) b.onClick.Invoke();
 					break;
 				}
@@ -93,6 +95,7 @@ public static class Commands {
 		if (!g) err = path + ": not found";
 		else if (!g.activeInHierarchy) err = path + ": not active";
 		else if (g.GetComponent<T>() == null) err = path + ": has no " + typeof(T).Name;
+		else if (g.GetComponent<T>() is Selectable s && !s.interactable) err = path + ": not interactable";
 		return err == null ? g.GetComponent<T>() : null;
 	}
 

@@ -34,15 +34,13 @@ public class MyGameData : MonoBehaviour {
 		return Application.persistentDataPath + "/playerInfo.xml";
 	}
 
-	//Read the save file; a new player starts with nothing
+	//Read the save file; a new player starts with what the scene set
 	public void Load() {
-		PlayerData data = new PlayerData();
 		if (File.Exists(SavePath())) {
 			using (FileStream file = File.OpenRead(SavePath())) {
-				data = (PlayerData)new XmlSerializer(typeof(PlayerData)).Deserialize(file);
+				Apply((PlayerData)new XmlSerializer(typeof(PlayerData)).Deserialize(file));
 			}
 		}
-		Apply(data);
 	}
 
 	public void Save() {

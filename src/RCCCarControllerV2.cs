@@ -324,6 +324,7 @@ public class RCCCarControllerV2 : MonoBehaviour
 
             Accelerating();
             Braking();
+            motorInput = AcceleratorPedalOutput - BrakePedalOutput;
             GearShifting();
             ResetCarPosition();
 
@@ -475,8 +476,8 @@ public class RCCCarControllerV2 : MonoBehaviour
 
         if (useAccelerometerForSteer)
         {
-            // Tilt is scaled but not clamped, so the output can go beyond -1..1.
-            steerInput = Input.acceleration.x * gyroTiltMultiplier;
+            // Tilt is scaled, then clamped to -1..1 like the other steering inputs.
+            steerInput = Mathf.Clamp(Input.acceleration.x * gyroTiltMultiplier, -1f, 1f);
             SteeringOutput = steerInput;
         }
         else if (!steeringWheelControl)
@@ -625,12 +626,12 @@ public class RCCCarControllerV2 : MonoBehaviour
 
         // Lerp clamps t to 0..1, so the needle stays between the minimum and maximum angles.
         RPMNeedleRotation = Mathf.Lerp(minimumRPMNeedleAngle, maximumRPMNeedleAngle, (drivetrain.rpm - drivetrain.minRPM / 1.5f) / (drivetrain.maxRPM + drivetrain.minRPM));
+        KMHNeedleRotation = Mathf.Lerp(minimumKMHNeedleAngle, maximumKMHNeedleAngle, drivetrain.speed / (maximumKMHNeedleAngle - minimumKMHNeedleAngle));
 
         // Eases toward the target at about 5 per second, making it independent of frame rate.
         smoothedNeedleRotation = Mathf.Lerp(smoothedNeedleRotation, RPMNeedleRotation, Time.deltaTime * 5f);
 
         RPMNeedle.transform.eulerAngles = new Vector3(RPMNeedle.transform.eulerAngles.x, RPMNeedle.transform.eulerAngles.y, -smoothedNeedleRotation);
-        // KMHNeedleRotation is never assigned here, so this needle stays at its starting rotation.
         KMHNeedle.transform.eulerAngles = new Vector3(KMHNeedle.transform.eulerAngles.x, KMHNeedle.transform.eulerAngles.y, -KMHNeedleRotation);
 
     }

@@ -33,12 +33,12 @@ public class SettingsScript : MonoBehaviour {
         gameObject.SetActive(false);
 
         // Load a previously saved volume setting
-        AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+        AudioListener.volume = PlayerPrefs.GetFloat("Volume", DefaultVolumeLevel);
     }
     
     void OnEnable(){
         // Load a previously saved volume setting
-        AudioListener.volume = PlayerPrefs.GetFloat("Volume");
+        AudioListener.volume = PlayerPrefs.GetFloat("Volume", DefaultVolumeLevel);
 
         // GameObject.Find only returns active objects. A slider that is not found, or has no
         // Slider component, keeps its current value.

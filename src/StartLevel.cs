@@ -36,10 +36,15 @@ public class StartLevel : MonoBehaviour {
 		if (PlayerPrefs.HasKey("AutomaticGears"))
 			SelectedCar.GetComponent<Drivetrain>().automatic = PlayerPrefs.GetInt("AutomaticGears") == 1;
 
-		// The car starts the race at rest where PrepCar placed it.
+		// The car starts the race at rest where PrepCar placed it: upright, facing the way it left the
+		// garage, wheels still and in first gear, whatever the last race left.
 		Rigidbody rigid = SelectedCar.GetComponent<Rigidbody>();
 		rigid.velocity = Vector3.zero;
 		rigid.angularVelocity = Vector3.zero;
+		SelectedCar.transform.rotation = Quaternion.identity;
+		foreach (Wheel wheel in SelectedCar.GetComponent<CarController>().wheels)
+			wheel.angularVelocity = 0;
+		SelectedCar.GetComponent<Drivetrain>().gear = 2;
 
 		foreach (RCCCarCamera cam in FindObjectsOfType<RCCCarCamera>()) {
 			cam.playerCar = SelectedCar.transform;

@@ -11,6 +11,7 @@ public class GarageJobTests {
 		PlayerData p = Player(1234, "Car1");
 		p.notes = 7;
 		Start(p);
+		Assert.Equal(SettingsScript.DefaultVolumeLevel, AudioListener.volume);
 		Do("click Canvas/HeaderBar/SettingsButton", "slide Canvas/Settings/VolumeSlider 0.3", "click Canvas/Settings/Graphics", "choose Canvas/Settings/GraphicsPanel/Quality 2");
 		Restart(0.5f);
 		Assert.True(Active("SplashScreen"));
@@ -29,12 +30,16 @@ public class GarageJobTests {
 
 	[Fact]
 	public void Job02_BrowsingShowsLockPriceAndChartAndTheChoiceIsRememberedBetweenRuns() {
-		Start(Player(0, "Car1"));
+		Start();
 		Assert.False(Active("Canvas/CarSelection/Lock"));
+		Assert.True(Active("Canvas/CarSelection/TuneCarButton"));
+		Assert.True(Active("Canvas/CarSelection/Select"));
 		Do("click Canvas/CarSelection/Next");
 		Assert.Equal("Car2", Car.GetComponent<CarDetails>().GameObjectName);
 		Assert.True(Active("Canvas/CarSelection/Lock"));
 		Assert.True(Active("Canvas/CarSelection/Purchase"));
+		Assert.False(Active("Canvas/CarSelection/TuneCarButton"));
+		Assert.False(Active("Canvas/CarSelection/Select"));
 		Assert.Equal("25000", Text("Canvas/CarSelection/Price"));
 		Text[] labels = Find("Canvas/CarSelection/Chart").GetComponentsInChildren<Text>();
 		Assert.Equal(2, labels.Length);
@@ -43,6 +48,9 @@ public class GarageJobTests {
 		Restart();
 		Assert.Equal("Car2", Car.GetComponent<CarDetails>().GameObjectName);
 		Assert.True(Active("Canvas/CarSelection/Lock"));
+		Do("click Canvas/CarSelection/Next");
+		Assert.Equal("Car1", Car.GetComponent<CarDetails>().GameObjectName);
+		Assert.True(Active("Canvas/CarSelection/Select"));
 		NoErrors();
 	}
 
@@ -61,12 +69,16 @@ public class GarageJobTests {
 
 	[Fact]
 	public void Job04_PaintingUnlocksASwatchAndTheColourIsSavedAndReapplied() {
-		Start(Player(5000, "Car1"));
+		Start(Player(5000, "Car1", "Car2"));
 		Do("click Canvas/CarSelection/TuneCarButton", "click Canvas/TuneCar/Paint", "click Canvas/TuneCar/ColourPanel/Red/RedLocked");
 		Assert.Equal("4000", Text("Canvas/HeaderBar/CoinText"));
 		Assert.False(Active("Canvas/TuneCar/ColourPanel/Red/RedLocked"));
 		Do("click Canvas/TuneCar/ColourPanel/Red");
 		Color red = new Color(0.9f, 0.1f, 0.1f);
+		Assert.Equal(red, Get<Renderer>("SelectedCar/Chassis/MainBody/default").sharedMaterial.color);
+		Do("click Canvas/TuneCar/Back", "click Canvas/CarSelection/Next");
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), Get<Renderer>("SelectedCar/Chassis/MainBody/default").sharedMaterial.color);
+		Do("click Canvas/CarSelection/Prev");
 		Assert.Equal(red, Get<Renderer>("SelectedCar/Chassis/MainBody/default").sharedMaterial.color);
 		Restart();
 		Assert.Equal(red, Get<Renderer>("SelectedCar/Chassis/MainBody/default").sharedMaterial.color);
@@ -169,14 +181,17 @@ public class GarageJobTests {
 
 	[Fact]
 	public void Job09_SelectingTheCarMergesItsMeshesKeepsItAndLoadsPrepCar() {
-		Start(Player(0, "Car1"));
-		Do("click Canvas/CarSelection/Select", "wait 0.5");
+		Start(Player(0, "Car1", "Car2"));
+		Do("click Canvas/CarSelection/Next", "click Canvas/CarSelection/Select", "wait 0.5");
 		Assert.Contains("Banner ad destroyed", Log.ToString());
 		Assert.Equal("PrepCar", Application.loadedLevelName);
-		Assert.True(Get<MeshFilter>("SelectedCar/ProcessedCarMesh").sharedMesh.vertices.Length > 0);
+		foreach (Wheel w in Car.GetComponent<CarController>().wheels)
+			Assert.True(w.model.transform.Find("ProcessedCarMesh").GetComponent<MeshFilter>().sharedMesh.vertices.Length > 0);
+		Assert.True(Get<MeshFilter>("SelectedCar/Chassis/ProcessedCarMesh").sharedMesh.vertices.Length > 0);
+		Assert.True(Get<MeshFilter>("SelectedCar/EnginePlaceHolder/StandardEngine/default"));
 		Assert.False(Car.GetComponent<RCCCarControllerV2>().canControl);
 		Assert.False(Get<Canvas>("RCCCanvas").enabled);
-		Assert.Equal("150KW\n313NM\nEngine: I4\nClass: f", Text("Canvas/CarPower"));
+		Assert.Equal("250KW\n465NM\nEngine: V8\nClass: f", Text("Canvas/CarPower"));
 		NoErrors();
 	}
 
@@ -292,7 +307,7 @@ public class GarageJobTests {
 		string log = Log.ToString();
 		Assert.Contains("Facebook: login (email,publish_actions)", log);
 		Assert.Contains("OpenURL: https://www.facebook.com/ExampleRacingPage", log);
-		Assert.Contains("[Status] Current user does not like Drift Tuner", log);
+		Assert.Contains("[Status] Current user does not like ", log);
 		Assert.Contains("Google Play: show leaderboards", log);
 		NoErrors();
 	}

@@ -92,7 +92,7 @@ public class RaceJobTests {
 	public void Job21_ScreenshotButtonSavesToTheGallery() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/Screenshot");
-		Assert.Contains("Screenshot saved to gallery: DriftTuner-", Log.ToString());
+		Assert.Matches(@"Screenshot saved to gallery: \S*-\d{4}-\d{2}-\d{2}_\d{2}-\d{2}-\d{2}\n", Log.ToString());
 		NoErrors();
 	}
 
@@ -107,6 +107,7 @@ public class RaceJobTests {
 		Assert.True(dt.rpm > 1000, "rpm " + dt.rpm);
 		Assert.True(Get<AudioSource>("SelectedCar/engineSound").isPlaying);
 		Assert.NotEqual(Quaternion.identity, Get<RectTransform>("RCCCanvas/RPMNeedle").rotation);
+		Assert.Equal(25 - dt.speed, Mathf.DeltaAngle(0, Get<RectTransform>("RCCCanvas/KMHNeedle").eulerAngles.z), 1);
 		Do("key LeftArrow down", "wait 1");
 		Assert.Equal(-1f, Car.GetComponent<RCCCarControllerV2>().SteeringOutput);
 		Assert.InRange(Car.transform.eulerAngles.y, 180f, 355f);
@@ -134,13 +135,19 @@ public class RaceJobTests {
 		Assert.True(Vector3.Distance(car + new Vector3(0, 0.5f, -10), Find("OrbitCamera").transform.position) < 1);
 		Transform fixedCam = Find("FixedCamera").transform;
 		Assert.True(Vector3.Dot(fixedCam.forward, (car - fixedCam.position).normalized) > 0.99f);
+		// Backing up fast with the brake held swings the chase camera to face the way the car goes.
+		Do("key DownArrow down", "wait 6");
+		Assert.True(Vector3.Dot(Find("Main Camera").transform.forward, Car.GetComponent<Rigidbody>().velocity.normalized) > 0.9f);
 		NoErrors();
 	}
 
 	[Fact]
 	public void Job24_DragRaceStagesCountsDownGoesGreenAndFillsTheTimeslipInOrder() {
 		Start(Player(0, "Car1"));
-		Race("Drag", "Drag1", 2);
+		// A drift run that turns the car first: the drag strip still gets it straight, still and in first gear.
+		Race("Drift", "Drift1");
+		Do("key UpArrow down", "key LeftArrow down", "wait 3", "key LeftArrow up", "key UpArrow up", "click Canvas/EndRace", "wait 3.5",
+			"click Canvas/MainMenu/Drag", "click Canvas/GameModeDrag/Drag1Button", "wait 2");
 		Assert.Equal(8f, Light("Tree/Stage1_1"));
 		Assert.Equal(8f, Light("Tree/Stage2_1"));
 		Assert.Equal(0f, Light("Tree/LightGo"));
@@ -158,6 +165,12 @@ public class RaceJobTests {
 		Assert.Equal(t.Time14.ToString(), Text("Timeslip/Time14"));
 		Assert.True(t.SpeedMPH14 > t.SpeedMPH18 && t.SpeedMPH18 > 0);
 		Assert.Equal((t.SpeedMPH14 / 1.6f).ToString(), Text("Timeslip/SpeedMPH14"));
+		Assert.Equal(0f, Light("Tree/LightRed"));
+		// Ended at speed: the next run starts in first gear, with no red light.
+		Do("click Timeslip/Continue", "wait 3.5", "click Canvas/MainMenu/Drag", "click Canvas/GameModeDrag/Drag1Button", "wait 0.1");
+		Assert.Equal(2, Car.GetComponent<Drivetrain>().gear);
+		Assert.All(Car.GetComponent<CarController>().wheels, w => Assert.InRange(w.angularVelocity, -1f, 1f));
+		Do("wait 1.9");
 		Assert.Equal(0f, Light("Tree/LightRed"));
 		NoErrors();
 	}

@@ -63,7 +63,7 @@ public class RuleTests {
 	[InlineData("Supercharger", 0)]
 	[InlineData("Supercharger", 1)]
 	public void TurboAndSuperchargerAreRefusedUntilAPurchaseAndThenShowTheirEngineModel(string kind, int pmade) {
-		PlayerData p = Player(1000, "Car1");
+		PlayerData p = Player(1000, "Car1", "Car2");
 		p.pmade = pmade;
 		Start(p);
 		Do("click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/MainMenu/Tuning", "click Canvas/EngineModsPanel/" + kind,
@@ -71,8 +71,12 @@ public class RuleTests {
 		bool bought = pmade == 1;
 		Assert.Equal(!bought, Log.ToString().Contains("[Dialog] Purchase Required"));
 		Assert.Equal(bought ? "0" : "1000", Text("Canvas/HeaderBar/CoinText"));
-		Assert.Equal(bought, Active("SelectedCar/Chassis/Engine/Stage1" + kind));
-		Assert.Equal(!bought, Active("SelectedCar/Chassis/Engine/StandardEngine"));
+		Assert.Equal(bought, Active("SelectedCar/Engine/Stage1" + kind + "/default"));
+		Assert.Equal(!bought, Active("SelectedCar/Engine/StandardEngine/default"));
+		Restart();
+		Do("click Canvas/CarSelection/Next", "click Canvas/CarSelection/Prev");
+		Assert.Equal(bought, Active("SelectedCar/Engine/Stage1" + kind));
+		Assert.Equal(!bought, Active("SelectedCar/Engine/StandardEngine"));
 		NoErrors();
 	}
 
@@ -119,6 +123,17 @@ public class RuleTests {
 			Do("press RCCCanvas/ShiftUp", "wait 0.1", "release RCCCanvas/ShiftUp", "wait 0.5");
 			Assert.Equal(3, dt.gear);
 		}
+		NoErrors();
+	}
+
+	[Fact]
+	public void AHardTiltSteersNoMoreThanFullLock() {
+		Start(Player(0, "Car1", "Car2"));
+		Do("click Canvas/CarSelection/Next", "click Canvas/HeaderBar/SettingsButton", "click Canvas/Settings/Normal/SteeringMotion",
+			"click Canvas/Settings/Close");
+		Race("Drift", "Drift1");
+		Do("tilt 0.9", "wait 0.5");
+		Assert.Equal(1f, Car.GetComponent<RCCCarControllerV2>().SteeringOutput);
 		NoErrors();
 	}
 

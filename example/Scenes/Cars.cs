@@ -36,7 +36,7 @@ static class Cars {
 
 		// Engine models: a stock one and three stages of turbo and supercharger.
 		CarDetails d = car.Add<CarDetails>();
-		Transform eng = B.Go(enginePlaceHolder ? "EnginePlaceHolder" : "Engine", enginePlaceHolder ? car.transform : chassis, 0, 0.7f, 1.2f).transform;
+		Transform eng = B.Go(enginePlaceHolder ? "EnginePlaceHolder" : "Engine", car.transform, 0, 0.7f, 1.2f).transform;
 		GameObject Engine(string n) { GameObject e = B.Go(n, eng); B.Model("default", e.transform, metal); return e; }
 		d.StandardEngine = Engine("StandardEngine");
 		d.Stage1Turbo = Engine("Stage1Turbo"); d.Stage2Turbo = Engine("Stage2Turbo"); d.Stage3Turbo = Engine("Stage3Turbo");
@@ -73,7 +73,7 @@ static class Cars {
 		rear.wheel1 = w[2]; rear.wheel2 = w[3];
 		car.Add<AerodynamicResistance>().coefficients = new Vector3(3, 4, 0.3f);
 		car.Add<TractionHelper>();
-		car.Add<CombineChildren>();
+		chassis.gameObject.Add<CombineChildren>();
 		SoundController s = car.Add<SoundController>();
 		s.engine = B.Clip(engine); s.engineIdle = B.Clip(engine + "Idle"); s.crashClips = new[] { B.Clip("Crash") };
 

@@ -7,7 +7,10 @@ public static partial class Scenes {
 	static readonly string[] PartKinds = { "FrontBars:FrontBar", "RearBars:RearBar", "Sideskirts:Sideskirt", "Bonnets:Bonnet", "Spoilers:Spoiler", "Guards:Guard" };
 
 	static void Garage() {
-		B.Go("GameData").Add<MyGameData>();
+		// A new player starts with the free first car.
+		MyGameData gd = B.Go("GameData").Add<MyGameData>();
+		gd.Options = new OptionList[0];
+		gd.ListOfCars = new MyCarInfo[] { new MyCarInfo { GameObjectName = "Car1" } };
 		B.Go("TrackDetails").Add<TrackDetails>().Tracks = Tracks();
 		B.Ground(0, 0, 0, 60, 60);
 		Transform rcc = Cars.Controls();
@@ -56,13 +59,13 @@ public static partial class Scenes {
 
 		Transform sel = B.Ui("CarSelection", c).transform;
 		mm.CarSelection = sel.gameObject;
-		cs.NextButton = B.Btn(sel, "Next", ">", cs.NextCar);
+		B.Btn(sel, "Next", ">", cs.NextCar);
 		B.Btn(sel, "Prev", "<", cs.PrevCar);
 		cs.TuneCar = B.Btn(sel, "TuneCarButton", "Tune", mm.ShowTuneCar);
 		cs.Purchase = B.Btn(sel, "Purchase", "Buy", cs.PurchaseCar);
 		cs.Price = B.Txt(sel, "Price");
 		cs.Lock = B.Img(sel, "Lock");
-		B.Btn(sel, "Select", "Race", cs.SelectCar);
+		cs.NextButton = B.Btn(sel, "Select", "Race", cs.SelectCar);
 		cs.SaveButton = B.Btn(sel, "Save", "Save", () => MyGameData.control.Save());
 		B.Btn(sel, "Facebook", "f", cs.Facebook);
 		B.Btn(sel, "ImportedCars", "Imported", cs.ImportedCars);

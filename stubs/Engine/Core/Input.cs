@@ -81,7 +81,9 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		static Dictionary<string, object> read;
+		// Read from the file the first time the preferences are used, as a new process does.
+		static Dictionary<string, object> prefs => read ??= Load();
 		static string File => Path.Combine(EngineHost.DataPath, "playerprefs.txt");
 
 		public static int GetInt(string key) => GetInt(key, 0);
@@ -102,10 +104,11 @@ namespace UnityEngine
 			System.IO.File.WriteAllLines(File, prefs.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + " " + Uri.EscapeDataString(kv.Key) + " " +
 				Uri.EscapeDataString(kv.Value is float f ? f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString())));
 		}
-		internal static void Load()
+		internal static void Forget() { read = null; }
+		static Dictionary<string, object> Load()
 		{
-			prefs.Clear();
-			if (!System.IO.File.Exists(File)) return;
+			var prefs = new Dictionary<string, object>();
+			if (!System.IO.File.Exists(File)) return prefs;
 			foreach (var line in System.IO.File.ReadAllLines(File))
 			{
 				var p = line.Split(' ');
@@ -113,6 +116,7 @@ namespace UnityEngine
 				var v = Uri.UnescapeDataString(p[2]);
 				prefs[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
 			}
+			return prefs;
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static string DataPath
 		{
 			get { return dataPath ??= Environment.GetEnvironmentVariable("GAME_DATA_DIR") is string e && e != "" ? e : Path.Combine(Directory.GetCurrentDirectory(), "savedata"); }
-			set { dataPath = value; PlayerPrefs.Load(); }
+			set { dataPath = value; PlayerPrefs.Forget(); }
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -46,7 +46,7 @@ namespace UnityEngine
 			sceneToLoad = null; sceneIndex = -1; sceneName = "";
 			Time.fixedDeltaTime = 0.02f;
 			ErrorCount = 0; QuitRequested = false;
-			Input.Clear(); Random.Reset(); PlayerPrefs.Load();
+			Input.Clear(); Random.Reset(); PlayerPrefs.Forget();
 			AudioListener.volume = 1f; QualitySettings.level = 5;
 		}
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal string _name = "";
-		[NonSerialized] internal bool destroyed;
+		[NonSerialized] internal bool destroyed, doomed;
 		public virtual string name { get { return _name; } set { _name = value; } }
 		internal virtual bool Alive => !destroyed;
 		public static implicit operator bool(Object o) => o is not null && o.Alive;
@@ -18,7 +18,8 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
-		public static void Destroy(Object obj) { if (obj is not null) EngineHost.destroyQueue.Add(obj); }
+		// Destroyed at the end of the frame, but gone for the Find functions at once.
+		public static void Destroy(Object obj) { if (obj is not null) { obj.doomed = true; EngineHost.destroyQueue.Add(obj); } }
 		public static void DestroyImmediate(Object obj) { if (obj is not null) EngineHost.Kill(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -32,10 +33,10 @@ namespace UnityEngine
 		{
 			var r = new List<T>();
 			foreach (var go in EngineHost.objects.ToArray())
-				if (go.activeInHierarchy)
+				if (go.Findable)
 				{
 					if (go is T g) r.Add(g);
-					foreach (var c in go.components) if (c is T t && c.Alive) r.Add(t);
+					foreach (var c in go.components) if (c is T t && c.Alive && !c.doomed) r.Add(t);
 				}
 			return r.ToArray();
 		}
@@ -65,6 +66,7 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeInHierarchy => _active && !destroyed && (transform._parent == null || transform._parent.go.activeInHierarchy);
+		internal bool Findable => activeInHierarchy && !doomed && (transform._parent == null || transform._parent.go.Findable);
 
 		public void SetActive(bool value)
 		{
@@ -114,17 +116,17 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			if (!name.Contains('/'))
-				return EngineHost.objects.FirstOrDefault(g => g._name == name && g.activeInHierarchy);
+				return EngineHost.objects.FirstOrDefault(g => g._name == name && g.Findable);
 			var parts = name.TrimStart('/').Split('/');
 			foreach (var root in EngineHost.objects.ToArray())
 				if (root.transform._parent == null && root._name == parts[0])
 				{
 					var t = Transform.FindPath(root.transform, parts, 1);
-					if (t != null && t.go.activeInHierarchy) return t.go;
+					if (t != null && t.go.Findable) return t.go;
 				}
 			return null;
 		}
-		public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+		public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.objects.Where(g => g.tag == tag && g.Findable).ToArray();
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 	}
 
