@@ -92,11 +92,12 @@ public static class Commands {
 
 	static T Get<T>(string path, ref string err) where T : Component {
 		GameObject g = Find(path);
+		T c = g ? g.GetComponent<T>() : null;
 		if (!g) err = path + ": not found";
 		else if (!g.activeInHierarchy) err = path + ": not active";
-		else if (g.GetComponent<T>() == null) err = path + ": has no " + typeof(T).Name;
-		else if (g.GetComponent<T>() is Selectable s && !s.interactable) err = path + ": not interactable";
-		return err == null ? g.GetComponent<T>() : null;
+		else if (c == null) err = path + ": has no " + typeof(T).Name;
+		else if (c is Selectable s && !s.interactable) err = path + ": not interactable";
+		return err == null ? c : null;
 	}
 
 	static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }

@@ -66,7 +66,7 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeInHierarchy => _active && !destroyed && (transform._parent == null || transform._parent.go.activeInHierarchy);
-		internal bool Findable => activeInHierarchy && !doomed && (transform._parent == null || transform._parent.go.Findable);
+		internal bool Findable => _active && !destroyed && !doomed && (transform._parent == null || transform._parent.go.Findable);
 
 		public void SetActive(bool value)
 		{
