@@ -23,27 +23,30 @@ public static class Commands {
 		string head = sp < ls ? line.Substring(sp + 1, ls - sp - 1).Trim() : rest, last = sp < ls ? line.Substring(ls + 1) : "";
 		try {
 			string err = null;
+			Action tap = null;
 			switch (cmd) {
 				case "click": {
 					Button b = Get<Button>(rest, ref err);
 					// A button over this one (an active child button, such as a lock overlay) takes the tap.
 					Button over = b ? b.GetComponentsInChildren<Button>().FirstOrDefault(c => c != b) : null;
 					if (over) err = rest + ": covered by " + over.name;
-					if (err == null) b.onClick.Invoke();
+					if (err == null) tap = b.onClick.Invoke;
 					break;
 				}
-				case "slide": { Slider s = Get<Slider>(head, ref err); if (err == null) s.value = B.F(last); break; }
-				case "toggle": { Toggle t = Get<Toggle>(head, ref err); if (err == null) t.isOn = last == "on"; break; }
-				case "choose": { Dropdown d = Get<Dropdown>(head, ref err); if (err == null) d.value = int.Parse(last); break; }
+				case "slide": { Slider s = Get<Slider>(head, ref err); float v = B.F(last); if (err == null) tap = () => s.value = v; break; }
+				case "toggle": { Toggle t = Get<Toggle>(head, ref err); if (err == null) tap = () => t.isOn = last == "on"; break; }
+				case "choose": { Dropdown d = Get<Dropdown>(head, ref err); int i = int.Parse(last); if (err == null) tap = () => d.value = i; break; }
 				case "press":
 				case "release": {
 					GameObject g = Get<Transform>(rest, ref err)?.gameObject;
 					if (err != null) break;
 					PointerEventData e = new PointerEventData(null);
-					foreach (Component c in g.GetComponents<Component>()) {
-						if (cmd == "press" && c is IPointerDownHandler down) down.OnPointerDown(e);
-						if (cmd == "release" && c is IPointerUpHandler up) up.OnPointerUp(e);
-					}
+					tap = () => {
+						foreach (Component c in g.GetComponents<Component>()) {
+							if (cmd == "press" && c is IPointerDownHandler down) down.OnPointerDown(e);
+							if (cmd == "release" && c is IPointerUpHandler up) up.OnPointerUp(e);
+						}
+					};
 					break;
 				}
 				case "key": EngineHost.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), head, true), last == "down"); break;
@@ -66,7 +69,7 @@ public static class Commands {
 				default: return "unknown command: " + cmd + " (click, slide, toggle, choose, press, release, key, tilt, touch, wait, show, cloud, quit)";
 			}
 			if (err != null) return err;
-			EngineHost.Frame();
+			EngineHost.Frame(tap);
 			return "";
 		} catch (Exception e) {
 			return "error: " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim();

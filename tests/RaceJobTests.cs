@@ -167,10 +167,13 @@ public class RaceJobTests {
 		Assert.Equal((t.SpeedMPH14 / 1.6f).ToString(), Text("Timeslip/SpeedMPH14"));
 		Assert.Equal(0f, Light("Tree/LightRed"));
 		// Ended at speed: the next run starts in first gear, with no red light.
-		Do("click Timeslip/Continue", "wait 3.5", "click Canvas/MainMenu/Drag", "click Canvas/GameModeDrag/Drag1Button", "wait 0.1");
+		Do("click Timeslip/Continue", "wait 3.5", "click Canvas/MainMenu/Drag", "click Canvas/GameModeDrag/Drag1Button");
+		Assert.Equal(-5f, Car.transform.position.z);
+		Do("wait 0.1");
 		Assert.Equal(2, Car.GetComponent<Drivetrain>().gear);
 		Assert.All(Car.GetComponent<CarController>().wheels, w => Assert.InRange(w.angularVelocity, -1f, 1f));
-		Do("wait 1.9");
+		Do("wait 3.6");
+		Assert.Equal(8f, Light("Tree/LightGo"));
 		Assert.Equal(0f, Light("Tree/LightRed"));
 		NoErrors();
 	}

@@ -58,7 +58,8 @@ namespace UnityEngine
 			while (time < end) Frame();
 		}
 
-		public static void Frame()
+		// input: the player's taps of this frame, handled as the event system does, after the physics step and before Update.
+		public static void Frame(Action input = null)
 		{
 			frameCount++;
 			time += FrameTime;
@@ -79,6 +80,7 @@ namespace UnityEngine
 				try { Physics.Step(fdt); } catch (Exception e) { Exception(e, "Physics"); }
 				inFixed = false; Time.deltaTime = FrameTime;
 			}
+			try { input?.Invoke(); } catch (Exception e) { Exception(e, "input"); }
 			Send("Update");
 			foreach (var c in coroutines.ToArray())
 			{
