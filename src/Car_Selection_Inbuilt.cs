@@ -135,6 +135,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 	}
 
 	void ActionConnectionResultReceived (GooglePlayConnectionResult result) {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		if(result.IsSuccess) {
 			Debug.Log("Connected!");
 			GooglePlayManager.instance.LoadLeaderBoards ();

@@ -14,17 +14,23 @@ public class CombineChildren : MonoBehaviour {
 		int count = 1;
 		List<Material> uniqueMats = new List<Material> ();
 		List<List<CombineInstance>> combine = new List<List<CombineInstance>> ();
+		List<MeshFilter> merged = new List<MeshFilter> ();
 		while (count == 1) {
 			// Filters are collected again on each pass, because the previous pass destroyed the
 			// ones it merged.
 			MeshFilter[] filters = MyObj.GetComponentsInChildren<MeshFilter> ();		
 			uniqueMats.Clear ();
 			combine.Clear ();
+			merged.Clear ();
 			int TriCount = 0;
 			int LastChild = 0;
 			count = 0;
 			for (int i = 0; i < filters.Length; i++) {
 				MeshFilter filter = filters [i];
+				// Meshes merged by an earlier pass stay as they are.
+				if (filter.gameObject.name == "ProcessedCarMesh") {
+					continue;
+				}
 				MeshRenderer curRenderer = filter.GetComponent <MeshRenderer> ();
 				if (!curRenderer) {
 					Debug.LogError ("MeshFilter does not have a coresponding MeshRenderer.");
@@ -48,15 +54,16 @@ public class CombineChildren : MonoBehaviour {
 						ci.transform = curRenderer.transform.localToWorldMatrix;
 						ci.subMeshIndex = m;
 						ci.mesh = filter.sharedMesh;
-						TriCount += ci.mesh.triangles.Length / 3;
+						TriCount += ci.mesh.GetTriangles (m).Length / 3;
 						// Once the running total reaches 65000 triangles, setting i to 10000 ends
-						// the outer loop and count = 1 requests another pass.
-						if (TriCount < 65000) {
+						// the outer loop and count = 1 requests another pass, which starts with
+						// this object. An object is merged whole, and the first of a pass always is.
+						if (TriCount < 65000 || merged.Count == 0 || merged.Contains (filter)) {
 							combine [id].Add (ci);
+							merged.Add (filter);
 							LastChild = i;
 						} else {
 							count = 1;
-							LastChild = i;
 							i = 10000;
 						}
 					}
@@ -81,10 +88,9 @@ public class CombineChildren : MonoBehaviour {
 			filterCombined.sharedMesh = new Mesh ();
 			filterCombined.sharedMesh.CombineMeshes (combinedInstancesAll, false, false);	
 
-			// Source objects up to LastChild are destroyed, except those whose name contains "New
-			// Game Object".
+			// Source objects up to LastChild are destroyed if they were merged; skipped ones stay.
 			for (int i=0; i<=LastChild; i++) {
-				if (filters [i].gameObject.name.IndexOf ("New Game Object") == -1) {
+				if (merged.Contains (filters [i])) {
 					DestroyImmediate (filters [i].gameObject);
 				}
 			}

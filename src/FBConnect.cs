@@ -33,6 +33,7 @@ public class FBConnect : MonoBehaviour {
     }
 
     void OnLikesLoaded(FB_APIResult result) {
+        SPFacebook.instance.OnLikesListLoadedAction -= OnLikesLoaded;
         bool liked = SPFacebook.instance.IsUserLikesPage (SPFacebook.instance.UserId, UNION_ASSETS_PAGE_ID);
         if(liked) {
             SA_StatusBar.text = "Current user Likes Drift Tuner";

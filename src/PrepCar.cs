@@ -437,18 +437,19 @@ public class PrepCar : MonoBehaviour {
 			TuningUpgradesMenu.SetActive(false);
 		}
 		InEngineType=SelectedCar.GetComponent<CarDetails>().EngineType;		
-		// Rotary engines hide the three normal tuning buttons and show rotor variants for types 2
-		// and 3; TuneType1Rotor is never toggled here.
+		// Rotary engines hide the three normal tuning buttons and show their rotor variants.
 		if (InEngineType=="Rotary")
 		{
 			TuneType1Normal.gameObject.SetActive(false);
 			TuneType2Normal.gameObject.SetActive(false);
 			TuneType3Normal.gameObject.SetActive(false);
+			TuneType1Rotor.gameObject.SetActive(true);
 			TuneType2Rotor.gameObject.SetActive(true);
 			TuneType3Rotor.gameObject.SetActive(true);
 		}		
 		else
 		{
+			TuneType1Rotor.gameObject.SetActive(false);
 			TuneType2Rotor.gameObject.SetActive(false);
 			TuneType3Rotor.gameObject.SetActive(false);
 			TuneType1Normal.gameObject.SetActive(true);

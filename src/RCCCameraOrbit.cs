@@ -31,8 +31,8 @@ public class RCCCameraOrbit : MonoBehaviour
     {
         if (this.target)
         {
-            this.x = 0f;
-            this.y = 0f;
+            this.x += Input.GetAxis("Mouse X") * this.xSpeed * 0.02f;
+            this.y -= Input.GetAxis("Mouse Y") * this.ySpeed * 0.02f;
             this.y = ClampAngle(this.y, this.yMinLimit, this.yMaxLimit);
             Quaternion quaternion = Quaternion.Euler(this.y, this.x, 0f);
             // Places the camera distance units behind the target and half a unit above it, in the

@@ -142,6 +142,7 @@ public class SettingsScript : MonoBehaviour {
 
     public void ActionGameSaveLoaded(GP_SpanshotLoadResult result)
     {
+        GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSaveLoaded;
         // A failed load leaves local data untouched.
         if (result.isSuccess) {
             // Order matters: hand over the cloud bytes, apply them, persist locally, then refresh

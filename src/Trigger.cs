@@ -8,9 +8,9 @@ public class Trigger : MonoBehaviour {
 	}
 
 	void OnTriggerEnter ( Collider other ){
-		// Only an object named FinishTrigger reacts. Any collider entering stores the player's
+		// Only an object named FinishTrigger reacts. The player's car entering stores its
 		// position, then ends the race.
-		if(this.name=="FinishTrigger")
+		if(this.name=="FinishTrigger" && other.transform.root.tag=="Player")
 		{
 				GameObject sceneObjects = GameObject.Find("Scene Objects");
 				StartLevel startlevel = sceneObjects.GetComponent<StartLevel>();

@@ -133,6 +133,11 @@ public class RaceJobTests {
 		Assert.InRange(Vector3.Distance(Find("Main Camera").transform.position, car), 4f, 12f);
 		Assert.True(Vector3.Distance(car + Car.transform.up * 40, Find("TopCamera").transform.position) < 1);
 		Assert.True(Vector3.Distance(car + new Vector3(0, 0.5f, -10), Find("OrbitCamera").transform.position) < 1);
+		// A finger dragged 100 pixels sideways turns the orbit camera 50 degrees round the car.
+		Do("touch 0 300 200 Began", "touch 0 400 200 Moved");
+		Vector3 orbit = Find("OrbitCamera").transform.position - Car.transform.position;
+		Assert.True(Vector3.Distance(Quaternion.Euler(0, 50, 0) * new Vector3(0, 0.5f, -10), orbit) < 0.01f);
+		Do("touch 0 400 200 Ended");
 		Transform fixedCam = Find("FixedCamera").transform;
 		Assert.True(Vector3.Dot(fixedCam.forward, (car - fixedCam.position).normalized) > 0.99f);
 		// Backing up fast with the brake held swings the chase camera to face the way the car goes.

@@ -94,6 +94,24 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void SelectingACarPastTheTriangleCapMergesEveryMeshOnceAndKeepsOneWithoutARenderer() {
+		Start(Player(0, "Car1"));
+		// Two meshes of 40000 triangles: the second crosses the cap of 65000 and waits for a second pass.
+		foreach (string part in new[] { "MainBody/default", "Parts/FrontBar1" })
+			Get<MeshFilter>("SelectedCar/Chassis/" + part).sharedMesh = new Mesh { vertices = new Vector3[3], triangles = new int[120000] };
+		GameObject bare = new GameObject("Bare");
+		bare.transform.parent = Find("SelectedCar/Chassis/MainBody").transform;
+		bare.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+		int triangles = Get<Transform>("SelectedCar/Chassis").GetComponentsInChildren<MeshFilter>().Sum(f => f.sharedMesh.triangles.Length);
+		Do("click Canvas/CarSelection/Select");
+		MeshFilter[] filters = Get<Transform>("SelectedCar/Chassis").GetComponentsInChildren<MeshFilter>();
+		Assert.Equal(2, filters.Count(f => f.name == "ProcessedCarMesh"));
+		Assert.Equal(triangles, filters.Sum(f => f.sharedMesh.triangles.Length));
+		Assert.True(Find("SelectedCar/Chassis/MainBody/Bare").GetComponent<MeshFilter>());
+		Assert.Contains("MeshFilter does not have a coresponding MeshRenderer.", Log.ToString());
+	}
+
+	[Fact]
 	public void AJumpStartGivesTheRedLightAndEndsTheRun() {
 		Start(Player(0, "Car1"));
 		Race("Drag", "Drag1", 2.2f);
@@ -183,9 +201,12 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void AnAICarReachingTheFinishFirstEndsTheRaceWithThePlayerLast() {
+	public void AnAICarReachingTheFinishFirstLeavesTheRaceOnAndThePlayerLast() {
 		Start(Player(0, "Car1"));
 		Race("Race", "Race1", 23);
+		Assert.True(Car.GetComponent<RCCCarControllerV2>().canControl);
+		Assert.DoesNotContain("Position", Text("Canvas/LevelText"));
+		Do("key UpArrow down", "wait 17", "key UpArrow up");
 		Assert.Equal("Position: 4", Text("Canvas/LevelText"));
 		NoErrors();
 	}

@@ -37,6 +37,9 @@ namespace UnityEngine
 		{
 			if (axisName == "Horizontal") return (GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) ? 1 : 0);
 			if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
+			// On a phone the first finger moves the mouse: its movement this frame, at the mouse axes' sensitivity of 0.1.
+			if (axisName == "Mouse X" && touchList.Count > 0) return touchList[0].deltaPosition.x * 0.1f;
+			if (axisName == "Mouse Y" && touchList.Count > 0) return touchList[0].deltaPosition.y * 0.1f;
 			return 0;
 		}
 		public static Touch[] touches => touchList.ToArray();
