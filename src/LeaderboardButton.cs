@@ -3,10 +3,6 @@ using UnionAssets.FLE;
 
 public class LeaderboardButton : MonoBehaviour {
 
-	public LeaderboardButton () {
-
-	}
-
 	public void Leaderboards() {
 		GooglePlayManager.instance.ShowLeaderBoardsUI();
 	}

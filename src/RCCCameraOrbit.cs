@@ -11,10 +11,6 @@ public class RCCCameraOrbit : MonoBehaviour
     private float x;
     private float y;
 
-    public RCCCameraOrbit()
-    {
-    }
-
     private void Start()
     {
         Vector3 eulerAngles = base.transform.eulerAngles;
@@ -34,12 +30,12 @@ public class RCCCameraOrbit : MonoBehaviour
             this.x += Input.GetAxis("Mouse X") * this.xSpeed * 0.02f;
             this.y -= Input.GetAxis("Mouse Y") * this.ySpeed * 0.02f;
             this.y = ClampAngle(this.y, this.yMinLimit, this.yMaxLimit);
-            Quaternion quaternion = Quaternion.Euler(this.y, this.x, 0f);
+            Quaternion rotation = Quaternion.Euler(this.y, this.x, 0f);
             // Places the camera distance units behind the target and half a unit above it, in the
             // rotated frame.
-            Vector3 vector = (quaternion * new Vector3(0f, 0.5f, -this.distance)) + this.target.position;
-            base.transform.rotation = quaternion;
-            base.transform.position = vector;
+            Vector3 position = (rotation * new Vector3(0f, 0.5f, -this.distance)) + this.target.position;
+            base.transform.rotation = rotation;
+            base.transform.position = position;
         }
     }
 

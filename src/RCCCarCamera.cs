@@ -19,10 +19,6 @@ public class RCCCarCamera : MonoBehaviour
     private float hortilt;
     private float hortiltVel;
 
-    public RCCCarCamera()
-    {
-    }
-
     private void Start()
     {
         if (this.playerCar)
@@ -32,10 +28,10 @@ public class RCCCarCamera : MonoBehaviour
             this.playerCarScript = this.playerCar.gameObject.GetComponent<RCCCarControllerV2>();
             // Every object tagged "MyReflection" must carry a ReflectionProbe. Each probe is
             // rendered once here.
-            GameObject[] array = GameObject.FindGameObjectsWithTag("MyReflection");
-            for (int i = 0; i < array.Length; i++)
+            GameObject[] probes = GameObject.FindGameObjectsWithTag("MyReflection");
+            for (int i = 0; i < probes.Length; i++)
             {
-                array[i].GetComponent<ReflectionProbe>().RenderProbe();
+                probes[i].GetComponent<ReflectionProbe>().RenderProbe();
             }
         }
     }
@@ -64,33 +60,33 @@ public class RCCCarCamera : MonoBehaviour
     {
         if (this.playerCar && this.playerRigid)
         {
-            float f = this.playerRigid.transform.InverseTransformDirection(this.playerRigid.velocity).z * 3f;
-            float y = this.playerCar.eulerAngles.y;
-            float num = this.playerCar.position.y + this.height;
-            float y2 = base.transform.eulerAngles.y;
-            float y3 = base.transform.position.y;
+            float forwardSpeed = this.playerRigid.transform.InverseTransformDirection(this.playerRigid.velocity).z * 3f;
+            float wantedRotationAngle = this.playerCar.eulerAngles.y;
+            float wantedHeight = this.playerCar.position.y + this.height;
+            float currentRotationAngle = base.transform.eulerAngles.y;
+            float currentHeight = base.transform.position.y;
             // The camera swings behind the car only while it moves backward faster than 10/3 units
             // per second with reverse input held.
-            if (f < -10f && this.playerCarScript.motorInput < 0f)
+            if (forwardSpeed < -10f && this.playerCarScript.motorInput < 0f)
             {
-                y = this.playerCar.eulerAngles.y + 180f;
+                wantedRotationAngle = this.playerCar.eulerAngles.y + 180f;
             }
             // LerpAngle takes the shorter way round, so headings near 0/360 don't spin.
-            y2 = Mathf.LerpAngle(y2, y, this.rotationDamping * Time.deltaTime);
-            y3 = Mathf.Lerp(y3, num, this.heightDamping * Time.deltaTime);
-            Quaternion quaternion = Quaternion.Euler(0f, y2, 0f);
+            currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, this.rotationDamping * Time.deltaTime);
+            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, this.heightDamping * Time.deltaTime);
+            Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
             base.transform.position = this.playerCar.position;
-            base.transform.position -= (quaternion * Vector3.forward) * this.distance;
-            base.transform.position = new Vector3(base.transform.position.x, y3 + this.defaultHeight, base.transform.position.z);
+            base.transform.position -= (currentRotation * Vector3.forward) * this.distance;
+            base.transform.position = new Vector3(base.transform.position.x, currentHeight + this.defaultHeight, base.transform.position.z);
             base.transform.LookAt(new Vector3(this.playerCar.position.x, this.playerCar.position.y + this.heightOffset, this.playerCar.position.z));
             if (Time.deltaTime != 0f)
             {
-                float num2 = -Input.acceleration.x;
-                float f2 = Mathf.Sign(num2);
+                float tilt = -Input.acceleration.x;
+                float tiltSign = Mathf.Sign(tilt);
                 // Sign-preserving blend of 40% squared and 60% linear tilt. For example, 0.5
                 // becomes 0.4.
-                num2 = Mathf.Lerp(num2 * num2, Mathf.Abs(num2), 0.6f) * f2;
-                this.hortilt = Mathf.SmoothDamp(this.hortilt, num2, ref this.hortiltVel, 0.2f);
+                tilt = Mathf.Lerp(tilt * tilt, Mathf.Abs(tilt), 0.6f) * tiltSign;
+                this.hortilt = Mathf.SmoothDamp(this.hortilt, tilt, ref this.hortiltVel, 0.2f);
                 // Roll is added after LookAt so it isn't overwritten. It is 75 degrees per unit of
                 // smoothed tilt.
                 base.transform.rotation = base.transform.rotation * Quaternion.Euler(0f, 0f, this.hortilt * 75f);

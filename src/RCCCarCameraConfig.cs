@@ -5,10 +5,6 @@ public class RCCCarCameraConfig : MonoBehaviour
     public float distance = 10f;
     public float height = 1f;
 
-    public RCCCarCameraConfig()
-    {
-    }
-
     private void Start()
     {
     }

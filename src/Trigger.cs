@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class Trigger : MonoBehaviour {
 
-	public Trigger ()
-	{
-
-	}
-
 	void OnTriggerEnter ( Collider other ){
 		// Only an object named FinishTrigger reacts. The player's car entering stores its
 		// position, then ends the race.
