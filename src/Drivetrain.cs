@@ -44,7 +44,7 @@ public class Drivetrain : MonoBehaviour {
 	{
 		gearSpeeds = new float[gearRatios.Length];
 		for (int i = 0; i < gearRatios.Length; i++) {
-			gearSpeeds[i] = (maxRPM / gearRatios[i] / finalDriveRatio) * (poweredWheels[0].radius * 2.54f * 2f * 3.1415927f) / 10000 * 60 * 3.8f; 
+			gearSpeeds[i] = (maxRPM / gearRatios[i] / finalDriveRatio) * (poweredWheels[0].radius * 2.54f * 2f * Mathf.PI) / 10000 * 60 * 3.8f; 
 		}
 		gearSpeeds [1] = 0;
 	}
@@ -64,7 +64,7 @@ public class Drivetrain : MonoBehaviour {
 			torque = torqueScale * maxTorque * (-Sqr((rpm/torqueRPM)-1)+1);
 		else
 		{
-			float p = maxPower / (powerRPM * 2 * 3.1415927f / 60);
+			float p = maxPower / (powerRPM * 2 * Mathf.PI / 60);
 			float a = (maxTorque-p) / (2*torqueRPM*powerRPM - Sqr(powerRPM) - Sqr(torqueRPM));
 			float t = torqueScale * a * Sqr(rpm-torqueRPM) + maxTorque;
 			torque = (t > 0) ? t : 0;
@@ -106,20 +106,20 @@ public class Drivetrain : MonoBehaviour {
 		}
 		else
 		{
-			float num = 1f / poweredWheels.Length;
+			float wheelShare = 1f / poweredWheels.Length;
 
 			float avgWheelVelo = 0; //avg power wheel angular velocity
 			for(int i=0; i<poweredWheels.Length; i++)
-				avgWheelVelo += poweredWheels[i].angularVelocity * num;
+				avgWheelVelo += poweredWheels[i].angularVelocity * wheelShare;
 
 			for(int i=0; i<poweredWheels.Length; i++)
 			{
 				float diffTorque = ((avgWheelVelo - poweredWheels[i].angularVelocity) * differentialLockCoefficient);
 
-				poweredWheels[i].drivetrainInertia = eInertia * num;
-				poweredWheels[i].driveFrictionTorque = frictionTorque * Mathf.Abs (ratio) * num;
-				poweredWheels[i].driveTorque = Mathf.Clamp(engineTorque * ratio * num + diffTorque, -1000000, 10000000);
-				slipRatio += poweredWheels[i].slipRatio * num;
+				poweredWheels[i].drivetrainInertia = eInertia * wheelShare;
+				poweredWheels[i].driveFrictionTorque = frictionTorque * Mathf.Abs (ratio) * wheelShare;
+				poweredWheels[i].driveTorque = Mathf.Clamp(engineTorque * ratio * wheelShare + diffTorque, -1000000, 10000000);
+				slipRatio += poweredWheels[i].slipRatio * wheelShare;
 			}
 			engineAngularVelo = avgWheelVelo * ratio;
 		}
@@ -152,7 +152,7 @@ public class Drivetrain : MonoBehaviour {
     {
         //Gear shifting
         
-        WheelSpeed = (rpm / gearRatios[gear] / finalDriveRatio) * (poweredWheels[0].radius * 2.54f * 2f * 3.1415927f) / 10000 * 60f * 3.9f; 
+        WheelSpeed = (rpm / gearRatios[gear] / finalDriveRatio) * (poweredWheels[0].radius * 2.54f * 2f * Mathf.PI) / 10000 * 60f * 3.9f; 
 
         if(automatic)
         {

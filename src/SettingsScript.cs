@@ -349,14 +349,14 @@ public class SettingsScript : MonoBehaviour {
         PlayerPrefs.SetFloat("Volume",vol);
     }
 
-    public void SetSteeringSensetivity(float vol){
+    public void SetSteeringSensetivity(float sensitivity){
         // Save this setting
-        PlayerPrefs.SetFloat("SteeringSensetivity",vol);
+        PlayerPrefs.SetFloat("SteeringSensetivity",sensitivity);
     }
 
-    public void SetSmokeMultiplier(float vol){
+    public void SetSmokeMultiplier(float multiplier){
         // Save this setting
-        PlayerPrefs.SetFloat("SmokeMultiplier",vol);
+        PlayerPrefs.SetFloat("SmokeMultiplier",multiplier);
     }
 
     public void SetAntiAliasing(bool toggle){
