@@ -57,7 +57,6 @@ public class BarChart : MonoBehaviour {
 		// Must be set before DisplayGraph, which scales every bar by it.
 		chartWidth = Screen.width + GetComponent<RectTransform>().sizeDelta.x; //make our graph as wide as the screen to start
 
-		float[] numbers = values;
-		DisplayGraph(numbers); //lets graph this shit!
+		DisplayGraph(values); //lets graph this shit!
 	}
 }

@@ -89,7 +89,7 @@ public class CarController : MonoBehaviour {
 		float signedAngVelo = -Mathf.Asin(Mathf.Clamp(Vector3.Cross(velN, camFwd).y, -1.0f, 1.0f));
 		// Heading-to-velocity angle as a fraction of full lock: 0.2 rad with a 30-degree limit
 		// gives about 0.38.
-		float veloSteering = signedAngVelo / (wheels[0].maxSteeringAngle * 0.0174532924f);
+		float veloSteering = signedAngVelo / (wheels[0].maxSteeringAngle * Mathf.Deg2Rad);
 		// Below 1 the velocity direction is unreliable, so no speed-based correction is used.
 		if (V < 1) {
 			veloSteering = 0;

@@ -854,7 +854,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 
 
 		//Reapply reflection in all children if possible
-		if ((bool)SelectedCar) {
+		if (SelectedCar) {
 			// Without includeInactive this reaches only renderers on active objects, so parts
 			// hidden at this point keep their old cubemap.
 			Renderer[] renderers = SelectedCar.GetComponentsInChildren<Renderer> ();
@@ -874,7 +874,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 			SelectedCarIndex = 0;
 		}
 		//Search and destroy old copy
-		if ((bool)SelectedCar) {
+		if (SelectedCar) {
 			Destroy(SelectedCar);
 		}
 		SelectedCar = Instantiate(CarList[SelectedCarIndex]);
@@ -928,7 +928,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 	}
 
 	public void PrevCar() {
-		if ((bool)SelectedCar) {
+		if (SelectedCar) {
 			Destroy(SelectedCar);
 		}
 		//Move to previous index
@@ -1201,7 +1201,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 			if (canvasScaler) {
 				// Ratio of the real screen to the canvas reference size, e.g. 1920x1080 against
 				// 1280x720 gives (1.5, 1.5). Without a CanvasScaler it falls back to (1, 1).
-				return new Vector2 ((float)Screen.width / canvasScaler.referenceResolution.x, Screen.height / canvasScaler.referenceResolution.y);
+				return new Vector2 (Screen.width / canvasScaler.referenceResolution.x, Screen.height / canvasScaler.referenceResolution.y);
 			}
 			return Vector2.one;
 		}
@@ -1284,7 +1284,7 @@ public class Car_Selection_Inbuilt : MonoBehaviour {
 
 							//Look at the player's saved purchases and set up buttons as appropriate
 							partBodyButton.GetComponentInChildren<Text>().text = BodykitPrice.ToString ("$#");
-							if ((bool)myPart.ButtonImage) {
+							if (myPart.ButtonImage) {
 								partBodyButton.GetComponentInChildren<Image>().sprite = myPart.ButtonImage;
 							}
 

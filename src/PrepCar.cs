@@ -168,7 +168,7 @@ public class PrepCar : MonoBehaviour {
 			CalculateCarClass ();
 			InEngineType=SelectedCar.GetComponent<CarDetails>().EngineType;
 			// Power is stored in watts and shown in kW; torque is shown scaled by 1.01.
-			CarPower.text=((float)(CalculatedEnginePower/1000)).ToString("0")+"KW"+"\n"+(CalculatedEngineTorque*1.01).ToString("0")+"NM"+"\nEngine: "+InEngineType+"\nClass: "+SelectedCar.GetComponent<RCCCarControllerV2>().CarClass;
+			CarPower.text=(CalculatedEnginePower/1000).ToString("0")+"KW"+"\n"+(CalculatedEngineTorque*1.01).ToString("0")+"NM"+"\nEngine: "+InEngineType+"\nClass: "+SelectedCar.GetComponent<RCCCarControllerV2>().CarClass;
 		}	
 	}
 
@@ -341,14 +341,14 @@ public class PrepCar : MonoBehaviour {
 		{
 			InEngineType=SelectedCar.GetComponent<CarDetails>().EngineType;
 		}		
-		CarPower.text=((float)(CalculatedEnginePower/1000)).ToString("0")+"KW"+"\n"+(CalculatedEngineTorque*1.01).ToString("0")+"NM"+"\nEngine: "+InEngineType+"\nClass: "+SelectedCar.GetComponent<RCCCarControllerV2>().CarClass;
+		CarPower.text=(CalculatedEnginePower/1000).ToString("0")+"KW"+"\n"+(CalculatedEngineTorque*1.01).ToString("0")+"NM"+"\nEngine: "+InEngineType+"\nClass: "+SelectedCar.GetComponent<RCCCarControllerV2>().CarClass;
 	}
 	
 	public void CalculateCarClass ()
 	{
 		// Class ratio is power divided by mass times 1.3333. Example: 150000 power and 1200 mass
 		// give about 93.75, class "f"; a ratio of 600 or more gives "a".
-		float carclass=(float)CalculatedEnginePower/(SelectedCar.GetComponent<Rigidbody>().mass*1.3333f);
+		float carclass=CalculatedEnginePower/(SelectedCar.GetComponent<Rigidbody>().mass*1.3333f);
 		if (carclass<200)
 		{
 			SelectedCar.GetComponent<RCCCarControllerV2>().CarClass="f";
