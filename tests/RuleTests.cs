@@ -1,4 +1,4 @@
-// The rules, branches and error paths the jobs rest on.
+// The rules, branches and error paths that the garage and the races rest on.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,15 +1,15 @@
-// One test per job of the preparation screen and the races (PLAN.md jobs 17-25).
+// What the player does on the preparation screen and in the races, one test each.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-public class RaceJobTests {
+public class RaceTests {
 	static bool Interactable(string path) { return Get<Button>(path).interactable; }
 
 	[Fact]
-	public void Job17_PrepCarModeMenusShowTracksLockedOrUnlockedAndATrackIsUnlockedWithCoins() {
+	public void PrepCarModeMenusShowTracksLockedOrUnlockedAndATrackIsUnlockedWithCoins() {
 		Start(Player(5000, "Car1"));
 		Do("click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/MainMenu/Drift");
 		Assert.True(Active("Canvas/GameModeDrift"));
@@ -29,7 +29,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job18_EngineSwapChangesPowerTorqueClassSoundAndWeight() {
+	public void EngineSwapChangesPowerTorqueClassSoundAndWeight() {
 		Start(Player(0, "Car1", "Car2"));
 		Do("click Canvas/CarSelection/Next", "click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/EngineMenu/Engine", "click Canvas/EnginesPanel/V1080");
 		Assert.Equal("380KW\n495NM\nEngine: V10\nClass: e", Text("Canvas/CarPower"));
@@ -41,7 +41,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job19_UpgradeStageIsBoughtDowngradedAndRefittedFreeAndABlowOffValveIsChosen() {
+	public void UpgradeStageIsBoughtDowngradedAndRefittedFreeAndABlowOffValveIsChosen() {
 		Start(Player(10000, "Car1"));
 		string up = "Canvas/EngineModsPanel/Upgrades/";
 		Do("click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/MainMenu/Tuning", "click Canvas/EngineModsPanel/Exhaust");
@@ -73,7 +73,7 @@ public class RaceJobTests {
 	[InlineData("Highway", "HighwayBattle1", "Highway")]
 	[InlineData("Race", "Race1", "Highway")]
 	[InlineData("Drag", "Drag1", "Highway")]
-	public void Job20_StartingAModePreparesTheCarLoadsTheTrackAndComesBackToTheGarage(string menu, string track, string mode) {
+	public void StartingAModePreparesTheCarLoadsTheTrackAndComesBackToTheGarage(string menu, string track, string mode) {
 		Start(Player(0, "Car1"));
 		Race(menu, track);
 		RCCCarControllerV2 rc = Car.GetComponent<RCCCarControllerV2>();
@@ -89,7 +89,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job21_ScreenshotButtonSavesToTheGallery() {
+	public void ScreenshotButtonSavesToTheGallery() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/CarSelection/Select", "wait 0.5", "click Canvas/Screenshot");
 		Assert.Matches(@"Screenshot saved to gallery: \S*-\d{4}-\d{2}-\d{2}_\d{2}-\d{2}-\d{2}\n", Log.ToString());
@@ -97,7 +97,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job22_KeyboardDrivesSteersAndBrakesTheCarAndRReloadsTheScene() {
+	public void KeyboardDrivesSteersAndBrakesTheCarAndRReloadsTheScene() {
 		Start(Player(0, "Car1"));
 		Race("Drift", "Drift1");
 		Drivetrain dt = Car.GetComponent<Drivetrain>();
@@ -124,7 +124,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job23_CamerasFollowTheCar() {
+	public void CamerasFollowTheCar() {
 		Start(Player(0, "Car1"));
 		Race("Drift", "Drift1");
 		Do("key UpArrow down", "wait 3", "key UpArrow up");
@@ -147,7 +147,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job24_DragRaceStagesCountsDownGoesGreenAndFillsTheTimeslipInOrder() {
+	public void DragRaceStagesCountsDownGoesGreenAndFillsTheTimeslipInOrder() {
 		Start(Player(0, "Car1"));
 		// A drift run that turns the car first: the drag strip still gets it straight, still and in first gear.
 		Race("Drift", "Drift1");
@@ -184,7 +184,7 @@ public class RaceJobTests {
 	}
 
 	[Fact]
-	public void Job25_AICarsRaceFromTheGridAndTheFinishLineGivesThePlaceAndEndsTheLevel() {
+	public void AICarsRaceFromTheGridAndTheFinishLineGivesThePlaceAndEndsTheLevel() {
 		Start(Player(0, "Car1"));
 		Race("Race", "Race1", 0.1f);
 		SAICSmartAICar[] ai = GameObject.FindGameObjectsWithTag("AI").Select(g => g.GetComponent<SAICSmartAICar>()).ToArray();

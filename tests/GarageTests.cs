@@ -1,13 +1,13 @@
-// One test per job of the garage (PLAN.md jobs 1-16), played through the example's scenes.
+// What the player does in the garage, one test each, played through the example's scenes.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-public class GarageJobTests {
+public class GarageTests {
 	[Fact]
-	public void Job01_StartShowsSplashMusicCoinsCarBannerAndConnectsWithSavedVolumeAndQuality() {
+	public void StartShowsSplashMusicCoinsCarBannerAndConnectsWithSavedVolumeAndQuality() {
 		PlayerData p = Player(1234, "Car1");
 		p.notes = 7;
 		Start(p);
@@ -29,7 +29,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job02_BrowsingShowsLockPriceAndChartAndTheChoiceIsRememberedBetweenRuns() {
+	public void BrowsingShowsLockPriceAndChartAndTheChoiceIsRememberedBetweenRuns() {
 		Start();
 		Assert.False(Active("Canvas/CarSelection/Lock"));
 		Assert.True(Active("Canvas/CarSelection/TuneCarButton"));
@@ -55,7 +55,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job03_BuyingACarTakesItsPriceAndUnlocksIt() {
+	public void BuyingACarTakesItsPriceAndUnlocksIt() {
 		Start(Player(30000, "Car1"));
 		Do("click Canvas/CarSelection/Next", "click Canvas/CarSelection/Purchase");
 		Assert.Equal("5000", Text("Canvas/HeaderBar/CoinText"));
@@ -68,7 +68,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job04_PaintingUnlocksASwatchAndTheColourIsSavedAndReapplied() {
+	public void PaintingUnlocksASwatchAndTheColourIsSavedAndReapplied() {
 		Start(Player(5000, "Car1", "Car2"));
 		Do("click Canvas/CarSelection/TuneCarButton", "click Canvas/TuneCar/Paint", "click Canvas/TuneCar/ColourPanel/Red/RedLocked");
 		Assert.Equal("4000", Text("Canvas/HeaderBar/CoinText"));
@@ -90,7 +90,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job05_WheelsAndTyresAreUnlockedFittedSavedAndReapplied() {
+	public void WheelsAndTyresAreUnlockedFittedSavedAndReapplied() {
 		Start(Player(5000, "Car1"));
 		Do("click Canvas/CarSelection/TuneCarButton", "click Canvas/TuneCar/Wheels", "click Canvas/TuneCar/WheelsPanel/Wheel2/Wheel2Locked",
 			"click Canvas/TuneCar/WheelsPanel/Wheel2", "click Canvas/TuneCar/Tyres", "click Canvas/TuneCar/TyresPanel/Tyre3/Tyre3Locked",
@@ -111,7 +111,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job06_SuspensionIsUnlockedAndItsTravelOffsetAndCamberAreSavedAndReapplied() {
+	public void SuspensionIsUnlockedAndItsTravelOffsetAndCamberAreSavedAndReapplied() {
 		Start(Player(5000, "Car1"));
 		Do("click Canvas/CarSelection/TuneCarButton", "click Canvas/TuneCar/Suspension");
 		Assert.False(Get<Slider>("Canvas/TuneCar/SuspensionPanel/FrontSuspension").interactable);
@@ -134,7 +134,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job07_BodyKitPartIsBoughtFittedSavedAndReapplied() {
+	public void BodyKitPartIsBoughtFittedSavedAndReapplied() {
 		Start(Player(5000, "Car1"));
 		Do("click Canvas/CarSelection/TuneCarButton", "click Canvas/TuneCar/Body", "click Canvas/TuneCar/BodyPanel/Spoilers");
 		Assert.Equal("", Text("Canvas/TuneCar/BodySpoilerPanel/Spoiler1/Text"));
@@ -155,7 +155,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job08_TunePanelsSwitchAndTheOrbitCameraMovesToEachPanelAndTurnsByDrag() {
+	public void TunePanelsSwitchAndTheOrbitCameraMovesToEachPanelAndTurnsByDrag() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/CarSelection/TuneCarButton");
 		Assert.False(Active("Canvas/CarSelection"));
@@ -180,7 +180,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job09_SelectingTheCarMergesItsMeshesKeepsItAndLoadsPrepCar() {
+	public void SelectingTheCarMergesItsMeshesKeepsItAndLoadsPrepCar() {
 		Start(Player(0, "Car1", "Car2"));
 		Do("click Canvas/CarSelection/Next", "click Canvas/CarSelection/Select", "wait 0.5");
 		Assert.Contains("Banner ad destroyed", Log.ToString());
@@ -196,7 +196,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job10_ExitDialogQuitsAndFacebookImportedCarsAndLeaderboardButtonsWork() {
+	public void ExitDialogQuitsAndFacebookImportedCarsAndLeaderboardButtonsWork() {
 		Start(Player(0, "Car1"));
 		Assert.False(Active("Canvas/ExitDialog"));
 		Do("key Escape down", "key Escape up");
@@ -215,7 +215,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job11_SettingsAreKeptBetweenRunsAndUsedByTheCarInARace() {
+	public void SettingsAreKeptBetweenRunsAndUsedByTheCarInARace() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/HeaderBar/SettingsButton", "slide Canvas/Settings/SteeringSensitivitySlider 1.5",
 			"toggle Canvas/Settings/Normal/AutomaticGears off", "toggle Canvas/Settings/Normal/UseGooglePlayServices off",
@@ -243,7 +243,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job12_ButtonLayoutEditorSavesDraggedControlsAndResetsToDefaults() {
+	public void ButtonLayoutEditorSavesDraggedControlsAndResetsToDefaults() {
 		Start(Player(0, "Car1"));
 		string gas = "Canvas/Settings/ConfigureButtonsPanel/ButtonsLayout/UIPositionButtonsGasPedal";
 		Do("click Canvas/HeaderBar/SettingsButton", "click Canvas/Settings/Normal/SteeringButton",
@@ -261,7 +261,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job13_ASavedGameIsLoadedFromTheCloudIntoTheSave() {
+	public void ASavedGameIsLoadedFromTheCloudIntoTheSave() {
 		Start(Player(10, "Car1"));
 		Do("cloud " + RepoFile("example/cloud-save.xml"), "click Canvas/HeaderBar/SettingsButton", "click Canvas/Settings/Normal/LoadFromCloud");
 		Assert.Equal("60000", Text("Canvas/HeaderBar/CoinText"));
@@ -272,7 +272,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job14_CoinShopSetsUpTheStoreAndAnApprovedPurchaseAddsCoinsNotesAndMarksThePayer() {
+	public void CoinShopSetsUpTheStoreAndAnApprovedPurchaseAddsCoinsNotesAndMarksThePayer() {
 		Start(Player(100, "Car1"));
 		Do("click Canvas/HeaderBar/GetCoins", "click Canvas/GetCoins/Shop", "wait 0.1");
 		Assert.True(Active("Canvas/GetCoins/Billing/Packs"));
@@ -287,7 +287,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job15_RewardedAdButtonsShowAnAdAndRecordTheAdType() {
+	public void RewardedAdButtonsShowAnAdAndRecordTheAdType() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/HeaderBar/GetCoins");
 		for (int i = 1; i <= 4; i++) {
@@ -301,7 +301,7 @@ public class GarageJobTests {
 	}
 
 	[Fact]
-	public void Job16_FacebookLikeCheckAndLeaderboardButton() {
+	public void FacebookLikeCheckAndLeaderboardButton() {
 		Start(Player(0, "Car1"));
 		Do("click Canvas/CarSelection/Like", "click Canvas/CarSelection/CheckLike", "click Canvas/CarSelection/LeaderboardButton");
 		string log = Log.ToString();
